@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Touch-control states, ordered roughly from first touch to release.
+/// </summary>
+[System.Serializable]
+public enum ControlState{
+
+	WaitingForFirstTouch = 0,
+	WaitingForSecondTouch = 1,
+	MovingCharacter = 2,
+	WaitingForMovement = 3,
+	ZoomingCamera = 4,
+	RotatingCamera = 5,
+	WaitingForNoFingers = 6
+}
