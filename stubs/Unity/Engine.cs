@@ -61,6 +61,8 @@ namespace UnityEngine
             foreach (var mb in Live()) if (mb.started && Runs(mb)) Call(mb, "Update");
             StepCoroutines();
             StepInvokes();
+            // As in Unity, a click is handled in an event pass of OnGUI before the repaint pass that is recorded.
+            if (GUI.HasClick) { GUI.BeginFrame(); foreach (var mb in Live()) if (mb.started && Runs(mb)) Call(mb, "OnGUI"); GUI.DropClick(); }
             GUI.BeginFrame();
             foreach (var mb in Live()) if (mb.started && Runs(mb)) Call(mb, "OnGUI");
             GUI.EndFrame();

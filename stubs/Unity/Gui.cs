@@ -63,7 +63,9 @@ namespace UnityEngine
         static Vector2? pendingClick;
         static Vector2? focus;
         static string typed;
-        public static GUISkin skin = new GUISkin();
+        static GUISkin _skin;
+        /// <summary>A default skin stands in while none is set.</summary>
+        public static GUISkin skin { get => _skin ??= new GUISkin(); set => _skin = value; }
         public static Matrix4x4 matrix = Matrix4x4.identity;
         public static Color color = Color.white;
         public static int depth;
@@ -74,6 +76,8 @@ namespace UnityEngine
         public static void Type(string text) => typed = text;
 
         internal static void BeginFrame() { current = new List<Entry>(); matrix = Matrix4x4.identity; }
+        internal static bool HasClick => pendingClick != null;
+        internal static void DropClick() => pendingClick = null;
         internal static void EndFrame() { LastFrame = current; pendingClick = null; }
 
         static Rect ToScreen(Rect r)

@@ -1,0 +1,91 @@
+// The start: a short console host that does the engine's part. It builds the scene the game asks for
+// (Scenes.cs), steps the stand-in engine's frames, takes typed commands and prints what the GUI drew.
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+public static class Host
+{
+    /// <summary>Points the game at the leaderboard setting and loads the first scene.</summary>
+    public static void Start(string scene)
+    {
+        Identity.serverLocation = Environment.GetEnvironmentVariable("DUNK_SERVER") ?? "http://127.0.0.1:8787/";
+        var seed = Environment.GetEnvironmentVariable("DUNK_SEED");
+        if (!string.IsNullOrEmpty(seed)) UnityEngine.Random.seed = int.Parse(seed);
+        Engine.SceneLoader = Scenes.Build;
+        Engine.LoadScene(scene);
+        Run(1);
+    }
+
+    /// <summary>Steps n frames; then waits for web requests in flight and lets their coroutines go on.</summary>
+    public static void Run(int frames)
+    {
+        for (int i = 0; i < frames; i++) Engine.Step();
+        var clock = Stopwatch.StartNew();
+        while (Engine.Busy && clock.ElapsedMilliseconds < 15000)
+        {
+            Thread.Sleep(5);
+            if (!Engine.Busy) Engine.Step();
+        }
+    }
+
+    /// <summary>One typed command; false for quit.</summary>
+    public static bool Command(string line)
+    {
+        var parts = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+        if (parts.Length == 0) return true;
+        string arg = parts.Length > 1 ? parts[1] : string.Empty;
+        switch (parts[0])
+        {
+            case "click":
+                var xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(float.Parse).ToArray();
+                GUI.Click(xy[0], xy[1]);
+                Run(1);
+                break;
+            case "type": GUI.Type(arg); Run(1); break;
+            case "axis":
+                var av = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                Input.SetAxis(av[0], float.Parse(av[1], System.Globalization.CultureInfo.InvariantCulture));
+                Run(1);
+                break;
+            case "jump": Input.PressButton("Jump"); Run(1); break;
+            case "run": Run(arg == string.Empty ? 1 : int.Parse(arg)); break;
+            case "quit": return false;
+            default: Console.WriteLine("commands: click X Y | type TEXT | axis NAME VALUE | jump | run N | quit"); break;
+        }
+        return true;
+    }
+
+    /// <summary>What the GUI drew in the last frame and the text meshes that are shown.</summary>
+    public static string Screen()
+    {
+        var sb = new StringBuilder();
+        sb.AppendLine($"--- {Engine.LoadedScene}  frame {Time.frameCount}  t={Time.time:0.00}s");
+        foreach (var e in GUI.LastFrame) sb.AppendLine("  " + e);
+        foreach (var go in Engine.SceneObjects.Where(o => o.active))
+        {
+            var tm = go.GetComponent<TextMesh>();
+            if (tm != null && (go.renderer == null || go.renderer.enabled)) sb.AppendLine($"  TextMesh {go.name}: {tm.text}");
+        }
+        return sb.ToString();
+    }
+
+    public static void Main(string[] args)
+    {
+        Start(args.Length > 0 ? args[0] : "Main_menu");
+        Console.Write(Screen());
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            Console.WriteLine("> " + line);
+            bool go;
+            try { go = Command(line); }
+            catch (Exception e) { Console.WriteLine("bad command: " + e.Message); continue; }
+            if (!go) break;
+            Console.Write(Screen());
+        }
+    }
+}
