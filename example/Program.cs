@@ -65,10 +65,13 @@ public static class Host
         var sb = new StringBuilder();
         sb.AppendLine($"--- {Engine.LoadedScene}  frame {Time.frameCount}  t={Time.time:0.00}s");
         foreach (var e in GUI.LastFrame) sb.AppendLine("  " + e);
+        var dog = GameObject.Find("DunkDog");
+        if (dog != null) sb.AppendLine($"  DunkDog at {dog.transform.position}");
         foreach (var go in Engine.SceneObjects.Where(o => o.active))
         {
             var tm = go.GetComponent<TextMesh>();
             if (tm != null && (go.renderer == null || go.renderer.enabled)) sb.AppendLine($"  TextMesh {go.name}: {tm.text}");
+            if (go.tag == "buttons") sb.AppendLine($"  3D button {go.name}: {go.renderer.sharedMaterial.mainTexture.name}");
         }
         return sb.ToString();
     }

@@ -11,6 +11,7 @@ public static partial class Scenes
         switch (scene)
         {
             case "Main_menu": MainMenu(); break;
+            case "ObvaLia_E-Code_built": case "ObvaLia_M-Code_built": case "ObvaLia_H-Code_built": Level(); break;
             default: Console.WriteLine("scene asked for: " + scene); break;
         }
     }

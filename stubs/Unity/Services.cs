@@ -217,7 +217,21 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material sharedMaterial = new Material("default");
-        public Material material { get => sharedMaterial; set => sharedMaterial = value; }
+        bool instanced;
+        /// <summary>As in Unity, the first read gives this renderer its own copy of the shared material.</summary>
+        public Material material
+        {
+            get
+            {
+                if (!instanced && sharedMaterial != null)
+                {
+                    sharedMaterial = new Material(sharedMaterial.name) { mainTexture = sharedMaterial.mainTexture, color = sharedMaterial.color };
+                    instanced = true;
+                }
+                return sharedMaterial;
+            }
+            set { sharedMaterial = value; instanced = true; }
+        }
     }
     public class MeshRenderer : Renderer { }
 
