@@ -20,15 +20,14 @@ public static class Host
         Run(1);
     }
 
-    /// <summary>Steps n frames; then waits for web requests in flight and lets their coroutines go on.</summary>
+    /// <summary>Steps n frames; before each, web requests in flight are let finish, so a run goes the same way every time.</summary>
     public static void Run(int frames)
     {
-        for (int i = 0; i < frames; i++) Engine.Step();
-        var clock = Stopwatch.StartNew();
-        while (Engine.Busy && clock.ElapsedMilliseconds < 15000)
+        for (int i = 0; i < frames; i++)
         {
-            Thread.Sleep(5);
-            if (!Engine.Busy) Engine.Step();
+            var clock = Stopwatch.StartNew();
+            while (Engine.Busy && clock.ElapsedMilliseconds < 15000) Thread.Sleep(2);
+            Engine.Step();
         }
     }
 

@@ -39,5 +39,87 @@ public static class Play
     public static string Screen => Host.Screen();
     public static IEnumerable<GUI.Entry> Drawn => GUI.LastFrame;
     public static bool Shows(string text) => GUI.LastFrame.Any(e => e.Text == text);
+    public static GUI.Entry Entry(string text) => GUI.LastFrame.First(e => e.Text == text);
+    /// <summary>Clicks the middle of the n-th drawn entry with this text.</summary>
+    public static void Press(string text, int n = 0)
+    {
+        var r = GUI.LastFrame.Where(e => e.Text == text).ElementAt(n).Rect;
+        Click(r.x + r.width / 2, r.y + r.height / 2);
+    }
     public static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
+}
+
+/// <summary>The level as a user plays it: from the menu, through the shop, then keys.</summary>
+public static class Round
+{
+    public static Transform Dog => GameObject.Find("DunkDog").transform;
+    public static Game_UI UI => Camera.main.GetComponent<Game_UI>();
+    public static string Button(string name) => GameObject.Find(name).renderer.sharedMaterial.mainTexture.name;
+    public static bool Glows(string name) => Button(name).EndsWith("textures 2");
+
+    /// <summary>Menu, PLAY, ROOKIE (or the row given, unlocked first), then the shop; a level picked with the debug picker.</summary>
+    public static void Shop(int seed = 7, int difficulty = 0, int? level = null, bool keepSave = false)
+    {
+        Play.Boot(seed: seed, keepSave: keepSave);
+        static_variables.HighestLevelReached = Math.Max(static_variables.HighestLevelReached, difficulty);
+        Play.Click(512, 486);
+        if (level != null)
+        {
+            Host.Command("jump");
+            Play.Click(60, 638);
+            Host.Command("type " + level);
+        }
+        Play.Click(300, 370 + 115 * difficulty);
+        Play.Frames(30);
+    }
+
+    /// <summary>START in the shop, then the click that closes the tip screen.</summary>
+    public static void Go()
+    {
+        Play.Click(512, 628);
+        Play.Click(500, 300);
+    }
+
+    public static bool Until(Func<bool> done, int frames = 2000)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            if (done()) return true;
+            Play.Frames(1);
+        }
+        return done();
+    }
+
+    /// <summary>Holds an axis for some frames, then lets go.</summary>
+    public static void Hold(string axis, float value, int frames = 1)
+    {
+        Input.SetAxis(axis, value);
+        Play.Frames(frames);
+        Input.SetAxis(axis, 0);
+    }
+
+    public static void Foot() => Hold("Vertical", 1);
+    /// <summary>Steers across the lanes until the dog is near x.</summary>
+    public static void SteerTo(float x)
+    {
+        float dir = Math.Sign(x - Dog.position.x);
+        Input.SetAxis("Horizontal", dir);
+        Until(() => (x - Dog.position.x) * dir < 0.4f, 300);
+        Input.SetAxis("Horizontal", 0);
+    }
+    /// <summary>The nearest copied object ahead of the dog whose name starts so.</summary>
+    public static Transform Ahead(string name) => Engine.SceneObjects
+        .Where(o => o.active && o.name.StartsWith(name) && o.name.EndsWith("(Clone)") && o.transform.position.z > Dog.position.z)
+        .OrderBy(o => o.transform.position.z).Select(o => o.transform).FirstOrDefault();
+    public static void Ball() => Hold("Vertical", -1);
+
+    /// <summary>Runs to the end hoop and dunks: the foot press in the StartDunk zone, the ball press in the Dunk zone.</summary>
+    public static void Dunk()
+    {
+        Until(() => Dog.position.z > Scenes.EndZ + 12 && Glows("F_button"));
+        Foot();
+        Until(() => Glows("B_button") && Dog.position.y > 5);
+        Ball();
+        Until(() => UI.currDisplay == "EndRound");
+    }
 }

@@ -232,6 +232,7 @@ namespace UnityEngine
             GameObject src = original is Component oc ? oc.gameObject : (GameObject)original;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject copy = Clone(src.transform, null, map).gameObject;
+            copy.name = src.name + "(Clone)";
             copy.transform.localPosition = position ?? src.transform.position;
             copy.transform.rotation = rotation ?? src.transform.rotation;
             foreach (var pair in map.ToArray())
