@@ -127,7 +127,7 @@ public static partial class Scenes
         Box(dog, 0.8f, 1f, 0.8f, trigger: false);
         var body = Obj("body", dog);
         Sprite(body, ("Dribble", 8, true), ("Shoot", 6, false), ("Jump", 6, false), ("Dunk", 9, false), ("Fall", 4, false),
-            ("Land", 7, false), ("Dunk_stuffed", 6, false), ("Trip", 6, true), ("FakeDunk", 6, false), ("FallLand", 8, false),
+            ("Land", 8, false), ("Dunk_stuffed", 6, false), ("Trip", 6, true), ("FakeDunk", 6, false), ("FallLand", 8, false),
             ("Spin", 6, false), ("Run", 6, true), ("Dunk_start_small", 6, false), ("Dunk_end_small", 6, false),
             ("Pass", 6, false), ("Recieve", 6, false));
         Obj("recieveSpot", body, x: 0.5f, y: 0.5f, z: 0.3f);

@@ -100,4 +100,224 @@ public class LevelTests
         Assert.Equal("5", GameObject.Find("Fouls_ui").GetComponent<TextMesh>().text);
         Assert.True(int.Parse(GameObject.Find("Bonus_ui").GetComponent<TextMesh>().text) < 4000);
     }
+
+    static string Mesh(string name) => GameObject.Find(name).GetComponent<TextMesh>().text;
+    static Character_controller Dog => Round.Dog.GetComponent<Character_controller>();
+
+    [Fact]
+    public void FootMovesJumpSpinAndLockTheButton()
+    {
+        Round.Shop();
+        Round.Go();
+        var jumper = Round.Ahead("defender_jumper");
+        Assert.True(Round.Until(() => Round.Glows("F_button")));
+        Round.Foot();                               // Jump zone: over the defender
+        Assert.EndsWith("textures 1", Round.Button("F_button"));
+        Assert.True(Round.Until(() => Round.Dog.position.y > 2, 60));
+        Assert.True(Round.Until(() => Round.Dog.position.y == 0, 120));
+        Assert.True(Round.Dog.position.z > jumper.position.z);
+        Assert.Equal("0", Mesh("Foul_ui"));
+
+        Assert.True(Round.Until(() => Round.Button("F_button").EndsWith("textures 0"), 100));
+        Round.Foot();                               // an empty press on the ground: spin in place
+        Assert.True(Dog.doNeutral);
+        Assert.True(Round.Until(() => !Dog.doNeutral, 100));
+
+        var pair = Round.Ahead("defender_pair");    // Fancy zone: points, then a spin past or a jump
+        Assert.True(Round.Until(() => Round.Glows("F_button")));
+        int score = static_variables.sScore;
+        Round.Foot();
+        Assert.Equal(score + static_variables.fancyValue, static_variables.sScore);
+        Assert.True(Round.Until(() => Round.Dog.position.z > pair.position.z + 1, 200));
+        Assert.Equal("0", Mesh("Foul_ui"));
+    }
+
+    [Fact]
+    public void ShotsScoreAtTheHoopAndMissesCost() => Shots(1);
+
+    public static void Shots(int seed)
+    {
+        Round.Shop(seed: seed);
+        Round.Go();
+        var hoop = Round.Ahead("hoop_");
+        Round.SteerTo(System.Math.Sign(hoop.position.x) * 2.5f);
+        Assert.True(Round.Until(() => Round.Glows("B_button") && Round.Dog.position.z > hoop.position.z - 7, 300));
+        Assert.InRange(Round.Dog.position.z, hoop.position.z - 7, hoop.position.z + 3);
+        int score = static_variables.sScore, bones = static_variables.sBones;
+        Round.Ball();
+        Assert.Equal(1, static_variables.ShotsMade);
+        Assert.True(Round.Until(() => static_variables.ShotsS == 1, 200));
+        Assert.Equal(score + static_variables.shotValue, static_variables.sScore);
+        Assert.Equal(bones + 1, static_variables.sBones);
+        Assert.True(Round.Until(() => Dog.CharacterActive, 200));
+
+        Round.Until(() => Round.Dog.position.z > hoop.position.z + 3);
+        hoop = Round.Ahead("hoop_");                // the next hoop from its own lane: a side dunk
+        Round.SteerTo(System.Math.Sign(hoop.position.x) * 4);
+        Assert.True(Round.Until(() => Round.Glows("B_button") && Round.Dog.position.z > hoop.position.z - 7));
+        score = static_variables.sScore;
+        Round.Ball();
+        Assert.True(Round.Until(() => static_variables.ShotsD == 1, 200));
+        Assert.Equal(score + static_variables.shotValue + static_variables.sDunkValue, static_variables.sScore);
+        Assert.True(Round.Until(() => Dog.CharacterActive, 200));
+
+        Assert.True(Round.Until(() => Round.Button("B_button").EndsWith("textures 0"), 200));
+        score = static_variables.sScore;
+        Round.Ball();                               // nothing to shoot at: a miss
+        Assert.Equal(1, static_variables.ShotsMissed);
+        Assert.Equal(System.Math.Max(0, score - static_variables.missValue), static_variables.sScore);
+        Assert.True(Round.Until(() => Dog.CharacterActive, 200));
+    }
+
+    static void Buy(int offer) => Play.Click(Play.Entry($"[powerUPt {offer}]").Rect.x + 90, 480);
+
+    [Fact]
+    public void TeammateCatchesAPassAndScores()
+    {
+        Round.Shop(seed: 7, level: 0);
+        Play.Frames(100);
+        Buy(1);                                     // Teammates
+        Round.Go();
+        Assert.True(Round.Until(() => Round.Glows("B_button") && static_variables.CurrentInteractiveP != null));
+        int score = static_variables.sScore, bones = static_variables.sBones;
+        Round.Ball();
+        Assert.Equal(3, Round.UI.NumAllowedPasses);
+        Assert.True(Round.Until(() => static_variables.PassesMade == 1, 200));
+        Assert.Equal(score + static_variables.passValue, static_variables.sScore);
+        Assert.Equal(bones + static_variables.PassBones, static_variables.sBones);
+        Assert.True(Round.Until(() => Dog.CharacterActive && GameObject.Find("the_ball").transform.parent == Round.Dog, 300));
+    }
+
+    [Fact]
+    public void DefendersFoulAndBonesCount()
+    {
+        Round.Shop();
+        Round.Go();
+        var referee = GameObject.Find("Ref_prefab").camera;
+        int bones = static_variables.sBones, picked = 0;
+        Assert.True(Round.Until(() =>
+        {
+            if (static_variables.BonesPicked > picked) { picked = static_variables.BonesPicked; bones = static_variables.sBones; }
+            return Mesh("Foul_ui") == "1";
+        }));
+        Assert.Equal(bones - static_variables.PassBones, static_variables.sBones);
+        Assert.True(referee.enabled);
+        Assert.True(Round.Until(() => !referee.enabled, 100));
+        Assert.True(Round.Until(() => static_variables.BonesPicked > 0));
+
+        Round.Shop(difficulty: 2);                  // ALL-STAR allows two fouls
+        Round.Go();
+        Assert.True(Round.Until(() => Play.Shows("FOULED OUT")));
+        Assert.Equal(2, Round.UI.m_fFouls);
+
+        Round.Shop(seed: 7, level: 0);              // Foul Cancel spares the penalty
+        Play.Frames(100);
+        Buy(2);
+        Round.Go();
+        Assert.True(Round.Until(() => static_variables.FoulCancelAMT < 2));
+        Assert.Equal("0", Mesh("Foul_ui"));
+    }
+
+    [Fact]
+    public void EndDunkScoresOrIsMissed()
+    {
+        Round.Shop();
+        Round.Go();
+        Round.Until(() => Round.Dog.position.z > Scenes.EndZ + 12 && Round.Glows("F_button"));
+        int score = static_variables.sScore;
+        Round.Foot();                               // StartDunk
+        Assert.Equal(score + static_variables.dunkStartVal, static_variables.sScore);
+        Assert.True(Round.Until(() => Round.Glows("B_button") && Round.Dog.position.y > 5));
+        Assert.Equal("endHoopTextures 1", GameObject.Find("Hoop_end").renderer.sharedMaterial.mainTexture.name);
+        score = static_variables.sScore;
+        int bones = static_variables.sBones;
+        Round.Ball();                               // Dunk
+        Assert.Equal(score + static_variables.dunkEndVal, static_variables.sScore);
+        Assert.True(Round.Until(() => Round.UI.currDisplay == "EndRound"));
+        Assert.Equal(bones + static_variables.EndDunkBones, static_variables.sBones);
+        Assert.Equal(1, static_variables.CurrentLevel);
+
+        Round.Shop();                               // no presses: the retry screen
+        Round.Go();
+        Assert.True(Round.Until(() => Play.Shows("DUNK MISSED")));
+    }
+
+    [Fact]
+    public void TallyShowsRowsAddsTheTimeBonusOnceAndGoesOn()
+    {
+        Round.Shop();
+        Round.Go();
+        int score = Round.Dunk();
+        Assert.Equal("EndRound", Round.UI.currDisplay);
+        int bonus = System.Math.Max(0, (int)Mathf.Round(40 - Round.UI.yTime) * static_variables.timeValue);
+        Assert.Equal(score + bonus, static_variables.sScore);
+        Assert.False(Play.Shows("LEVEL BONUS"));
+        Play.Frames(20);
+        Assert.True(Play.Shows("LEVEL BONUS") && !Play.Shows("ROOKIE TOTALS"));
+        Play.Press("NEXT LEVEL");                   // first: the whole sheet
+        Assert.True(Play.Shows("ROOKIE TOTALS"));
+        Assert.Equal(score + bonus, static_variables.sScore);
+        score = static_variables.sScore;
+        Play.Press("NEXT LEVEL");                   // then the next level, score carried
+        Assert.True(Play.Shows("LOADING LEVEL 2"));
+        Assert.Equal(score, static_variables.hScore);
+        Play.Frames(2);
+        Assert.Equal(1, static_variables.CurrentLevel);
+        Assert.Equal("ObvaLia_E-Code_built", Engine.LoadedScene);
+    }
+
+    [Fact]
+    public void RetryKeepsTheStartingScoreAndStartOverResets()
+    {
+        Round.Shop();
+        Round.Go();
+        Assert.True(Round.Until(() => Play.Shows("DUNK MISSED")));
+        Play.Press("RETRY LEVEL");
+        Assert.Equal(static_variables.hScore, static_variables.sScore);
+        Assert.Equal(static_variables.hBones, static_variables.sBones);
+        Play.Frames(2);
+        Assert.Equal(0, static_variables.CurrentLevel);
+        Assert.Equal("PowerUPS", Round.UI.currDisplay);
+
+        Round.Go();
+        Assert.True(Round.Until(() => Play.Shows("DUNK MISSED")));
+        Play.Press("START OVER");
+        Play.Frames(2);
+        Assert.Equal("Main_menu", Engine.LoadedScene);
+        Assert.Equal(0, static_variables.sScore);
+
+        Round.Shop();                               // the shop's X, then YES
+        Play.Click(900, 96);
+        Play.Press("YES");
+        Play.Frames(2);
+        Assert.Equal("Main_menu", Engine.LoadedScene);
+        Assert.Equal(0, static_variables.sBones);
+    }
+
+    [Fact]
+    public void EndOfDifficultyRecordsTheHighScore()
+    {
+        Round.Shop(level: 4);                       // the fifth level
+        Round.Go();
+        Round.Dunk();
+        Play.Frames(20);
+        Play.Press("NEXT");
+        Play.Press("NEXT");
+        Assert.Equal("EndDiff", Round.UI.currDisplay);
+        int score = static_variables.sScore;
+        Play.Frames(15);
+        Assert.True(Play.Shows("NEW HIGH SCORE!"));
+        Assert.True(Play.Shows(static_variables.prettyNumbers(score)));
+        Assert.True(Round.Until(() => !Play.Shows("NEW HIGH SCORE!"), 100));   // it blinks
+
+        Play.Press("MAIN MENU");
+        Play.Frames(2);
+        Assert.Equal(score, static_variables.HighScore[0]);
+        Assert.Equal(1, static_variables.HighScorePending[0]);
+        Assert.Equal(1, static_variables.HighestLevelReached);
+        var save = File.ReadAllText(Path.Combine(Play.SaveDir, "SaveData.xml"));
+        Assert.Contains("<HscoreEPending>true</HscoreEPending>", save);
+        Assert.Contains($"<HscoreE>{score}</HscoreE>", save);
+        Assert.Equal("Main_menu", Engine.LoadedScene);
+    }
 }

@@ -113,13 +113,19 @@ public static class Round
         .OrderBy(o => o.transform.position.z).Select(o => o.transform).FirstOrDefault();
     public static void Ball() => Hold("Vertical", -1);
 
-    /// <summary>Runs to the end hoop and dunks: the foot press in the StartDunk zone, the ball press in the Dunk zone.</summary>
-    public static void Dunk()
+    /// <summary>Plays to the end of the round: a foot press whenever the foot button glows (jumps,
+    /// spins, the StartDunk zone), a ball press when it glows high in the air (the Dunk zone).
+    /// Returns the score just before the round ends.</summary>
+    public static int Dunk()
     {
-        Until(() => Dog.position.z > Scenes.EndZ + 12 && Glows("F_button"));
-        Foot();
-        Until(() => Glows("B_button") && Dog.position.y > 5);
-        Ball();
-        Until(() => UI.currDisplay == "EndRound");
+        int score = 0;
+        Until(() =>
+        {
+            if (Glows("F_button")) Foot();
+            if (Glows("B_button") && Dog.position.y > 5) Ball();
+            if (UI.currDisplay == "Game") score = static_variables.sScore;
+            return UI.currDisplay != "Game";
+        }, 4000);
+        return score;
     }
 }
