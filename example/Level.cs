@@ -44,7 +44,8 @@ public static partial class Scenes
         return go.Add<PackedSprite>(s => s.animations = anims.Select(a => new UVAnimation(a.name, a.frames, 15f, a.loop ? -1 : 0)).ToArray());
     }
 
-    static void Level()
+    /// <summary>The level; with earlier, the dog carries the earlier BasketballController and a plain defender block stands in lane 5.</summary>
+    static void Level(bool earlier)
     {
         // ---- prefabs: kept out of the scene until Code_built_level (and the others) copy them ----
         Engine.BuildingPrefab = true;
@@ -170,15 +171,26 @@ public static partial class Scenes
         referee.Add<Ref_controller>();
         Sprite(Obj("Ref_animation", Obj("Ref", referee)), ("issue_foul", 8, false));
 
-        dog.Add<Character_controller>(c =>
-        {
-            c.MainCamera = cam.transform;
-            c.Bumper_trailer = trailer.transform;
-            c.InteractiveBall = ball.transform;
-            c.Shadow = shadow.transform;
-            c.SpeedTrail = trail.transform;
-            c.UI_link = game;
-        });
+        if (earlier)
+            dog.Add<BasketballController>(c =>
+            {
+                c.MainCamera = cam.transform;
+                c.Bumper_trailer = trailer.transform;
+                c.InteractiveBall = ball.transform;
+                c.Character = dog.transform;
+                c.Shadow = shadow.transform;
+            });
+        else
+            dog.Add<Character_controller>(c =>
+            {
+                c.MainCamera = cam.transform;
+                c.Bumper_trailer = trailer.transform;
+                c.InteractiveBall = ball.transform;
+                c.Shadow = shadow.transform;
+                c.SpeedTrail = trail.transform;
+                c.UI_link = game;
+            });
+        Watch.Add(dog.transform);
 
         // ---- the end hoop ----
         var end = Obj("Hoop_end", z: EndHoopZ);
@@ -207,8 +219,8 @@ public static partial class Scenes
             l.InteractionC = interaction;
             l.StartZ = StartZ;
             l.EndZ = EndZ;
-            l.NumberHoops = 2; l.NumberPickups = 10; l.NumberObstacles = 1; l.NumberOpponents = 2;
-            l.OpponentType = new[] { "0-false-50", "1-true-50" };
+            l.NumberHoops = 2; l.NumberPickups = 10; l.NumberObstacles = 1; l.NumberOpponents = earlier ? 0 : 2;
+            l.OpponentType = earlier ? new string[0] : new[] { "0-false-50", "1-true-50" };
             l.Generate_city = city.transform;
             l.CityScape = backdrop;
             l.pickupPar = pickups.transform;
@@ -224,6 +236,13 @@ public static partial class Scenes
             c.baseMC = clouds;
             c.baseMesh = new Mesh { vertices = new Vector3[4], uv = new Vector2[4] };
         });
+
+        if (earlier)
+        {
+            var block = Obj("defender_block", tag: "Oponent", z: 30);
+            Box(block, 1, 2, 1, cy: 1);
+            Rend(block);
+        }
 
         // scenery culled behind the dog
         var scenery = Obj("scenery");

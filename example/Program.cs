@@ -51,12 +51,28 @@ public static class Host
                 Run(1);
                 break;
             case "jump": Input.PressButton("Jump"); Run(1); break;
+            case "touch":
+                var txy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(float.Parse).ToArray();
+                Input.touches = new[] { new Touch { position = new Vector2(txy[0], UnityEngine.Screen.height - txy[1]) } };
+                Run(1);
+                Input.touches = new Touch[0];
+                break;
+            case "send":
+                var sv = arg.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+                var target = GameObject.Find(sv[0]);
+                if (sv.Length > 2) target.SendMessage(sv[1], Value(sv[2])); else target.SendMessage(sv[1]);
+                Run(1);
+                break;
             case "run": Run(arg == string.Empty ? 1 : int.Parse(arg)); break;
             case "quit": return false;
-            default: Console.WriteLine("commands: click X Y | type TEXT | axis NAME VALUE | jump | run N | quit"); break;
+            default: Console.WriteLine("commands: click X Y | type TEXT | axis NAME VALUE | jump | touch X Y | send OBJECT MESSAGE [VALUE] | run N | quit"); break;
         }
         return true;
     }
+
+    static object Value(string text) =>
+        bool.TryParse(text, out var b) ? b : int.TryParse(text, out var i) ? i
+        : float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var f) ? f : (object)text;
 
     /// <summary>What the GUI drew in the last frame and the text meshes that are shown.</summary>
     public static string Screen()
@@ -64,15 +80,28 @@ public static class Host
         var sb = new StringBuilder();
         sb.AppendLine($"--- {Engine.LoadedScene}  frame {Time.frameCount}  t={Time.time:0.00}s");
         foreach (var e in GUI.LastFrame) sb.AppendLine("  " + e);
-        var dog = GameObject.Find("DunkDog");
-        if (dog != null) sb.AppendLine($"  DunkDog at {dog.transform.position}");
+        foreach (var w in Scenes.Watch.Where(w => w.gameObject.active))
+        {
+            var sprite = w.GetComponent<PackedSprite>();
+            sb.AppendLine($"  {w.name} at {w.position}" + (sprite != null ? $" playing {sprite.GetCurAnim()?.name ?? "-"}" : ""));
+        }
         foreach (var go in Engine.SceneObjects.Where(o => o.active))
         {
             var tm = go.GetComponent<TextMesh>();
             if (tm != null && (go.renderer == null || go.renderer.enabled)) sb.AppendLine($"  TextMesh {go.name}: {tm.text}");
-            if (go.tag == "buttons") sb.AppendLine($"  3D button {go.name}: {go.renderer.sharedMaterial.mainTexture.name}");
+            if (go.tag == "buttons") sb.AppendLine($"  3D button {go.name}: {go.renderer.sharedMaterial.mainTexture.name} at {OnScreen(go.transform.position)}");
         }
         return sb.ToString();
+    }
+
+    /// <summary>Where a point shows in the main camera, in the same top-left layout coordinates as click and touch.</summary>
+    public static Vector2 OnScreen(Vector3 point)
+    {
+        var cam = Camera.main;
+        var q = cam.transform.rotation;
+        var d = new Quaternion(-q.x, -q.y, -q.z, q.w) * (point - cam.transform.position);
+        float t = (float)Math.Tan(cam.fieldOfView * Mathf.Deg2Rad / 2), aspect = (float)UnityEngine.Screen.width / UnityEngine.Screen.height;
+        return new Vector2((d.x / d.z / (t * aspect) + 1) / 2 * UnityEngine.Screen.width, (1 - (d.y / d.z / t + 1) / 2) * UnityEngine.Screen.height);
     }
 
     public static void Main(string[] args)

@@ -6,12 +6,21 @@ using UnityEngine;
 
 public static partial class Scenes
 {
+    /// <summary>Objects whose position the host prints after each command.</summary>
+    public static readonly System.Collections.Generic.List<Transform> Watch = new System.Collections.Generic.List<Transform>();
+
     public static void Build(string scene)
     {
+        Watch.Clear();
         switch (scene)
         {
             case "Main_menu": MainMenu(); break;
-            case "ObvaLia_E-Code_built": case "ObvaLia_M-Code_built": case "ObvaLia_H-Code_built": Level(); break;
+            case "ObvaLia_E-Code_built": case "ObvaLia_M-Code_built": case "ObvaLia_H-Code_built": Level(false); break;
+            case "BasketballController": Level(true); break;
+            case "SM2_Demo_CS": SpriteDemo(); break;
+            case "take_screen_caps": ScreenCaps(); break;
+            case "test_slerp": Arc(); break;
+            case "SmoothFollow2D": Follow(); break;
             default: Console.WriteLine("scene asked for: " + scene); break;
         }
     }
@@ -92,5 +101,67 @@ public static partial class Scenes
         Music();
         SfxPlayer();
         Obj("xml_link").Add<xml_link>();
+        foreach (var x in new[] { -60f, 30f }) Watch.Add(Obj("intro_cloud", x: x, y: 6, z: 20).Add<intro_cloud_ctrl>().transform);
+    }
+
+    // ---- scenes of their own, for the scripts no game scene loads ----
+
+    static GameObject Camera_(float x = 0, float y = 0, float z = -10)
+    {
+        var cam = Obj("Main Camera", tag: "MainCamera", x: x, y: y, z: z);
+        cam.Add<Camera>();
+        return cam;
+    }
+
+    /// <summary>The sprite demo: a posed sprite and its label, a resizing sprite with a box, a funky sprite.</summary>
+    static void SpriteDemo()
+    {
+        Camera_();
+        var posed = Sprite(Obj("posed_sprite", x: -2), ("Pose 1", 1, true), ("Pose 2", 1, true), ("Pose 3", 1, true), ("Pose 4", 1, true));
+        var label = Obj("posed_label", x: -2, y: -1.5f).Add<TextMesh>(t => t.text = "Posed sprite");
+        var resizing = Obj("resizing_sprite", x: 2);
+        Box(resizing, 1, 1, 0.1f, trigger: false);
+        var funky = Sprite(Obj("funky_sprite", y: 2), ("Look up", 6, false), ("Munch", 8, false));
+        Obj("demo").Add<SM2_Demo_CS>(d =>
+        {
+            d.posedSprite = posed;
+            d.posedSpriteLabel = label;
+            d.resizingSprite = Sprite(resizing);
+            d.funkySprite = funky;
+        });
+        Watch.AddRange(new[] { posed.transform, funky.transform });
+    }
+
+    /// <summary>The screenshot recorder: a focused take, a panning take and a panning take to a second position.</summary>
+    static void ScreenCaps()
+    {
+        Rend(Obj("DiscoBall_Prefab", y: 4));
+        Obj("dancers").Add<Animation>();
+        var focus = Camera_(y: 1, z: -2);
+        focus.Add<take_screen_caps>(t => { t.isActiveTake = true; t.isFocused = true; t.activateDancer = true; });
+        Obj("pan_camera", z: -2).Add<take_screen_caps>(t => { t.isActiveTake = true; t.panningOpening = true; t.depotSite = "seq_1"; });
+        Obj("pan_end_camera", x: -12, y: 1, z: -6).Add<take_screen_caps>(t =>
+        {
+            t.isActiveTake = true; t.panningOpening = true; t.panningOpenEnd = true; t.depotSite = "seq_2"; t.endShot = 100;
+        });
+        Watch.AddRange(new[] { focus.transform, GameObject.Find("pan_camera").transform, GameObject.Find("pan_end_camera").transform });
+    }
+
+    /// <summary>An object travelling an arc between two ends.</summary>
+    static void Arc()
+    {
+        Camera_();
+        var arc = Obj("arc");
+        arc.Add<test_slerp>(a => { a.riseT = Obj("rise", x: -3).transform; a.setT = Obj("set", x: 3).transform; });
+        Watch.Add(arc.transform);
+    }
+
+    /// <summary>A follower easing after a drifting cloud.</summary>
+    static void Follow()
+    {
+        Camera_();
+        var target = Obj("target", y: 2).Add<intro_cloud_ctrl>().transform;
+        var follower = Obj("follower").Add<SmoothFollow2D>(f => f.target = target).transform;
+        Watch.AddRange(new[] { target, follower });
     }
 }

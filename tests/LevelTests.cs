@@ -73,7 +73,7 @@ public class LevelTests
         Assert.True(GameObject.Find("speed_trail").renderer.enabled);
         Assert.All(Engine.SceneObjects.Where(o => o.name == "TeamMate_s"), m => Assert.True(m.renderer.enabled));
         Assert.Equal(2, Engine.SceneObjects.Count(o => o.name == "power_icon(Clone)"));
-        Assert.Contains(Play.Find<sfx_controller>("sfx_Player").myAudioSRC, a => a.clip.name == "RoundStart");
+        Assert.Contains(Play.Find<sfx_controller>("sfx_Player").myAudioSRC, a => a.clip?.name == "RoundStart");
         Assert.True(Play.Shows("[TipTexture]"));
     }
 
@@ -88,6 +88,10 @@ public class LevelTests
         Play.Click(500, 300);
         Play.Frames(20);
         Assert.True(Round.Dog.position.z > 5);
+
+        var right = Host.OnScreen(GameObject.Find("r_button").transform.position);
+        Host.Command($"touch {right.x} {right.y}");  // the on-screen r button
+        Assert.True(Round.Dog.position.x > 0);
 
         float widest = 0;
         Input.SetAxis("Horizontal", -1);

@@ -28,6 +28,7 @@ public static class Play
         Identity.playerID = Identity.key = string.Empty;
         Identity.displayName = "Guest";
         Identity.netPresent = true;
+        if (scene != "Main_menu") static_variables.XMLpowerups = static_variables.LevelData = new object[0];  // as a fresh start
         Host.Start(scene);
     }
 
