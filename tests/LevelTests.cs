@@ -209,6 +209,22 @@ public class LevelTests
         Assert.True(Round.Until(() => !referee.enabled, 100));
         Assert.True(Round.Until(() => static_variables.BonesPicked > 0));
 
+        var large = Copies("pickup").Select(p => p.transform.Find("Bone")).First(b => b.gameObject.active && b.collider != null);
+        large.SendMessage("setLarge");              // a large bone: five bones
+        bones = static_variables.sBones;
+        int score = static_variables.sScore;
+        large.SendMessage("PickedUp");
+        Assert.Equal(bones + 5, static_variables.sBones);
+        Assert.Equal(score + static_variables.pickValue + static_variables.LpickValue, static_variables.sScore);
+
+        Round.Shop(seed: 2);                        // an obstacle in the dog's lane trips it
+        Round.Go();
+        Play.Frames(1);
+        var obstacle = Round.Ahead("obstacle(");
+        Round.SteerTo(obstacle.position.x);
+        Assert.True(Round.Until(() => static_variables.ObstaclesHit == 1, 200));
+        Assert.Equal(0, static_variables.sScore);   // 100 from a bone, less 250, kept at zero
+
         Round.Shop(difficulty: 2);                  // ALL-STAR allows two fouls
         Round.Go();
         Assert.True(Round.Until(() => Play.Shows("FOULED OUT")));

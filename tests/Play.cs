@@ -23,7 +23,9 @@ public static class Play
         static_variables.HighScore = new int[3];
         static_variables.HighScorePending = new int[3];
         static_variables.sfxMute = static_variables.musicMute = static_variables.soundToggle = false;
-        static_variables.sScore = static_variables.sBones = 0;
+        static_variables.sScore = static_variables.sBones = static_variables.hScore = static_variables.hBones = 0;
+        static_variables.ShotsMade = static_variables.ShotsS = static_variables.ShotsD = static_variables.ShotsMissed = 0;
+        static_variables.ObstaclesHit = static_variables.PassesMade = static_variables.BonesPicked = static_variables.BonesSpent = 0;
         Identity.showLogin = Identity.showHighscore = false;
         Identity.playerID = Identity.key = string.Empty;
         Identity.displayName = "Guest";
