@@ -102,13 +102,20 @@ public class BehaviourTests
         Assert.Equal(5, lanes.GetValue(controller));               // one lane a press
         Round.Until(() => Round.Dog.position.z > 31);
         Assert.Equal(1, Round.UI.m_fFouls);                        // ran into the defender block
+        var hoop = Round.Ahead("hoop_");
+        Round.Hold("Horizontal", System.Math.Sign(hoop.position.x), 10);
+        Assert.True(Round.Until(() => static_variables.CurrentInteractiveS != null, 400));
+        Round.Dog.SendMessage("ShootBasket");                      // a free throw at the hoop in range
+        Assert.True(Round.Until(() => static_variables.ShotsS == 1, 200));
+        Assert.True(Round.Until(() => controller.CharacterActive, 200));
         Round.Dog.SendMessage("performJump");
         Play.Frames(1);
         Assert.Equal(1.5f, Round.Dog.position.y);                  // the first step up
+        int score = static_variables.sScore;
         Round.Dog.SendMessage("performDunkP1");
-        Assert.Equal(10000, static_variables.sScore);
+        Assert.Equal(score + 10000, static_variables.sScore);
         Round.Dog.SendMessage("performDunkP2");
-        Assert.Equal(110000, static_variables.sScore);
+        Assert.Equal(score + 110000, static_variables.sScore);
         float z = Round.Dog.position.z;
         Play.Frames(5);
         Assert.Equal(z, Round.Dog.position.z);                     // a dunk stops the forward run
