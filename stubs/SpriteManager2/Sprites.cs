@@ -24,7 +24,6 @@ public class UVAnimation : ICloneable
     {
         this.name = name; this.frameCount = frameCount; this.framerate = framerate; this.loopCycles = loopCycles;
     }
-    public int GetFrameCount() => frameCount;
     public int GetCurPosition() => curFrame;
     public object Clone() => MemberwiseClone();
     public override string ToString() => name;
@@ -47,7 +46,6 @@ public class SpriteRoot : MonoBehaviour
         width = w; height = h;
         resized?.Invoke(w, h, this);
     }
-    public void Hide(bool tf) => hidden = tf;
 }
 
 public class SpriteBase : SpriteRoot

@@ -132,8 +132,6 @@ namespace UnityEngine
             return handle;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner) => coroutines.RemoveAll(c => c.owner == owner);
-
         static bool Advance(IEnumerator routine)
         {
             try { return routine.MoveNext(); }
@@ -143,7 +141,6 @@ namespace UnityEngine
         static bool Waiting(object current) => current switch
         {
             WWW w => !w.isDone,
-            WaitForSeconds s => Time.time < s.until,
             Coroutine c => !c.done,
             _ => false
         };
@@ -158,11 +155,10 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Waits (stepping frames) until the coroutines pending on a WWW are done; the host uses it between commands.</summary>
+        /// <summary>True while a coroutine waits on a web request in flight; the host lets it finish before the next frame.</summary>
         public static bool Busy => coroutines.Any(c => c.routine.Current is WWW w && !w.isDone);
 
         internal static void Invoke(MonoBehaviour mb, string name, float delay, float rate) => invokes.Add((mb, name, Time.time + delay, rate));
-        internal static void CancelInvoke(MonoBehaviour mb) => invokes.RemoveAll(i => i.owner == mb);
 
         static void StepInvokes()
         {
@@ -170,8 +166,7 @@ namespace UnityEngine
             {
                 var inv = invokes[i];
                 if (Time.time + 1e-4f < inv.next || !Runs(inv.owner)) continue;
-                if (inv.rate < 0) invokes.RemoveAt(i--);
-                else invokes[i] = (inv.owner, inv.method, inv.next + Math.Max(inv.rate, FrameTime), inv.rate);
+                invokes[i] = (inv.owner, inv.method, inv.next + Math.Max(inv.rate, FrameTime), inv.rate);
                 Call(inv.owner, inv.method);
             }
         }

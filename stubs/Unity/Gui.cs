@@ -8,13 +8,11 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum ScaleMode { StretchToFill = 0, ScaleAndCrop = 1, ScaleToFit = 2 }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
     [Serializable]
     public class GUIStyleState
     {
-        public Color textColor = Color.black;
-        public Texture2D background;
+        public Color textColor;
     }
 
     [Serializable]
@@ -22,17 +20,12 @@ namespace UnityEngine
     {
         public string name = string.Empty;
         public Font font;
-        public int fontSize;
-        public FontStyle fontStyle;
         public TextAnchor alignment;
-        public bool wordWrap;
-        public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(), focused = new GUIStyleState();
+        public GUIStyleState normal = new GUIStyleState();
         public GUIStyle() { }
         public GUIStyle(GUIStyle other)
         {
-            name = other.name; font = other.font; fontSize = other.fontSize; fontStyle = other.fontStyle;
-            alignment = other.alignment; wordWrap = other.wordWrap;
-            normal = other.normal; hover = other.hover; active = other.active; focused = other.focused;
+            name = other.name; font = other.font; alignment = other.alignment; normal = other.normal;
         }
         /// <summary>A style looked up by name in the current skin (a new one when the skin has none).</summary>
         public static implicit operator GUIStyle(string styleName) =>
@@ -43,8 +36,7 @@ namespace UnityEngine
     [Serializable]
     public class GUISkin : Object
     {
-        public Font font;
-        public GUIStyle box = new GUIStyle { name = "box" }, label = new GUIStyle { name = "label" },
+        public GUIStyle label = new GUIStyle { name = "label" },
             button = new GUIStyle { name = "button" }, textField = new GUIStyle { name = "textfield" };
     }
 
@@ -67,8 +59,6 @@ namespace UnityEngine
         /// <summary>A default skin stands in while none is set.</summary>
         public static GUISkin skin { get => _skin ??= new GUISkin(); set => _skin = value; }
         public static Matrix4x4 matrix = Matrix4x4.identity;
-        public static Color color = Color.white;
-        public static int depth;
 
         /// <summary>Queues a click at screen coordinates for the next OnGUI pass; it also focuses a text field there.</summary>
         public static void Click(float x, float y) { pendingClick = new Vector2(x, y); focus = pendingClick; }
@@ -108,7 +98,6 @@ namespace UnityEngine
         public static void Label(Rect position, string text, GUIStyle style) => Record("Label", position, text);
         public static void Label(Rect position, Texture image) => Record("Label", position, Name(image));
         public static void Label(Rect position, Texture image, GUIStyle style) => Record("Label", position, Name(image));
-        public static void Box(Rect position, string text) => Record("Box", position, text);
 
         public static void DrawTexture(Rect position, Texture image) => Record("Texture", position, Name(image));
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) => Record("Texture", position, Name(image));

@@ -5,7 +5,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -15,7 +14,6 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) => Engine.Instantiate(original, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Instantiate(original, position, rotation);
-        public static void Destroy(Object obj) { if (obj is GameObject go) go.SetActiveRecursively(false); }
         public static implicit operator bool(Object o) => !(o is null);
         public override string ToString() => name;
     }
@@ -103,7 +101,6 @@ namespace UnityEngine
             return Engine.Objects.FirstOrDefault(o => o.active && o.name == name);
         }
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.Objects.Where(o => o.active && o.tag == tag).ToArray();
-        public static GameObject FindWithTag(string tag) => Engine.Objects.FirstOrDefault(o => o.active && o.tag == tag);
     }
 
     public class Component : Object
@@ -154,12 +151,7 @@ namespace UnityEngine
             set => localPosition = _parent == null ? value : value - _parent.position;
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Quaternion localRotation { get => rotation; set => rotation = value; }
-        public Vector3 localEulerAngles { get => eulerAngles; set => eulerAngles = value; }
         public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
-        public Vector3 forward => rotation * Vector3.forward;
-        public Transform root => _parent == null ? this : _parent.root;
-        public int childCount => children.Count;
 
         public Transform Find(string name)
         {
@@ -172,7 +164,6 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string name) => Find(name);
-        public Transform GetChild(int i) => children[i];
 
         public void LookAt(Transform target) => LookAt(target.position);
         public void LookAt(Vector3 worldPosition)
@@ -185,8 +176,6 @@ namespace UnityEngine
         {
             rotation = relativeTo == Space.World ? Quaternion.AngleAxis(angle, axis) * rotation : rotation * Quaternion.AngleAxis(angle, axis);
         }
-        public void Rotate(Vector3 eulers) => rotation = rotation * Quaternion.Euler(eulers);
-        public void Translate(Vector3 v) => position = position + v;
 
         internal IEnumerable<Transform> SelfAndDescendants()
         {
@@ -204,11 +193,6 @@ namespace UnityEngine
 
     public class YieldInstruction { }
     public class Coroutine : YieldInstruction { internal bool done; }
-    public class WaitForSeconds : YieldInstruction
-    {
-        internal float until;
-        public WaitForSeconds(float seconds) { until = Time.time + seconds; }
-    }
 
     public class MonoBehaviour : Behaviour
     {
@@ -217,10 +201,6 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public Coroutine StartCoroutine_Auto(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.Invoke(this, methodName, time, repeatRate);
-        public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time, -1);
-        public void CancelInvoke() => Engine.CancelInvoke(this);
-        public static void print(object message) => Debug.Log(message);
     }
 }

@@ -44,9 +44,6 @@ namespace UnityScript.Lang
         }
         /// <summary>Adds one element, even when it is an array.</summary>
         public void Add(object value) => items.Add(value);
-        public int Push(object value) { items.Add(value); return items.Count; }
-        public void RemoveAt(int index) => items.RemoveAt(index);
-        public void Clear() => items.Clear();
         /// <summary>Removes howMany elements at index, inserts the items there, returns the removed ones.</summary>
         public Array Splice(int index, int howMany, params object[] values)
         {
@@ -69,7 +66,6 @@ namespace UnityScript.Lang
     public static class Extensions
     {
         public static int get_length(System.Array a) => a.Length;
-        public static int get_length(string s) => s.Length;
     }
 
     public static class UnityBuiltins
@@ -83,12 +79,8 @@ namespace UnityScript.Lang
             while (i < value.Length && char.IsDigit(value[i])) i++;
             return int.TryParse(value.Substring(0, i), NumberStyles.Integer, CultureInfo.InvariantCulture, out var n) ? n : 0;
         }
-        public static int parseInt(float value) => (int)value;
-        public static int parseInt(int value) => value;
         public static float parseFloat(string value) =>
             float.TryParse((value ?? string.Empty).Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : 0f;
-        public static float parseFloat(float value) => value;
-        public static float parseFloat(int value) => value;
     }
 
     public static class UnityRuntimeServices

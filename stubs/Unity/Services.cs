@@ -18,7 +18,6 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime => Engine.FrameTime;
-        public static float fixedDeltaTime => Engine.FrameTime;
         public static int frameCount { get; private set; }
         public static int captureFramerate;
         internal static void Advance() { frameCount++; time = frameCount * Engine.FrameTime; }
@@ -40,12 +39,10 @@ namespace UnityEngine
         public static Vector3 acceleration;
         public static Touch[] touches = new Touch[0];
         public static int touchCount => touches.Length;
-        public static Vector3 mousePosition;
 
         public static void SetAxis(string name, float value) => axes[name] = value;
         public static void PressButton(string name) => down.Add(name);
         public static float GetAxisRaw(string name) => axes.TryGetValue(name, out var v) ? v : 0f;
-        public static float GetAxis(string name) => GetAxisRaw(name);
         public static bool GetButtonDown(string name) => down.Contains(name);
         internal static void EndFrame() => down.Clear();
     }
@@ -122,10 +119,8 @@ namespace UnityEngine
             File.WriteAllLines(File_, d.Select(p => Escape(p.Key) + "\t" + Escape(p.Value)));
         }
         public static string GetString(string key, string defaultValue) => Load().TryGetValue(key, out var v) ? v : defaultValue;
-        public static string GetString(string key) => GetString(key, string.Empty);
         public static void SetString(string key, string value) => Set(key, value);
         public static int GetInt(string key, int defaultValue) => Load().TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : defaultValue;
-        public static int GetInt(string key) => GetInt(key, 0);
         public static void SetInt(string key, int value) => Set(key, value.ToString());
     }
 
@@ -157,7 +152,7 @@ namespace UnityEngine
         public byte[] data => Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Key) + "=" + Uri.EscapeDataString(f.Value))));
     }
 
-    /// <summary>A real HTTP request in the background: POST when data is given, else GET.</summary>
+    /// <summary>A real HTTP form POST in the background.</summary>
     public class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
@@ -165,32 +160,22 @@ namespace UnityEngine
         public string text { get; private set; } = string.Empty;
         public string error { get; private set; }
         public bool isDone => task.IsCompleted;
-        public string url { get; }
 
-        public WWW(string url) : this(url, null, null) { }
         public WWW(string url, byte[] postData, Hashtable headers)
         {
-            this.url = url;
             task = Task.Run(async () =>
             {
                 try
                 {
-                    HttpResponseMessage r;
-                    if (postData == null) r = await client.GetAsync(url);
-                    else
-                    {
-                        var content = new ByteArrayContent(postData);
-                        content.Headers.TryAddWithoutValidation("Content-Type", (headers?["Content-Type"] as string) ?? "application/x-www-form-urlencoded");
-                        r = await client.PostAsync(url, content);
-                    }
+                    var content = new ByteArrayContent(postData);
+                    content.Headers.TryAddWithoutValidation("Content-Type", (headers?["Content-Type"] as string) ?? "application/x-www-form-urlencoded");
+                    var r = await client.PostAsync(url, content);
                     text = await r.Content.ReadAsStringAsync();
                     if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
                 }
                 catch (Exception e) { error = e.Message; }
             });
         }
-        /// <summary>Blocks until the request is done (the host and tests use it).</summary>
-        public void Wait() => task.Wait();
     }
 
     // ---- plain components and assets ----
@@ -201,7 +186,6 @@ namespace UnityEngine
         public Texture() { }
         public Texture(string name) { this.name = name; }
     }
-    public class Texture2D : Texture { public Texture2D(string name) : base(name) { } }
     public class Font : Object { public Font() { } public Font(string name) { this.name = name; } }
     public class AudioClip : Object { public float length = 1f; public AudioClip() { } public AudioClip(string name) { this.name = name; } }
 
@@ -233,7 +217,6 @@ namespace UnityEngine
             set { sharedMaterial = value; instanced = true; }
         }
     }
-    public class MeshRenderer : Renderer { }
 
     public class Mesh : Object
     {
@@ -242,23 +225,21 @@ namespace UnityEngine
         public Vector2[] uv = new Vector2[0];
         public int[] triangles = new int[0];
     }
-    public class MeshFilter : Component { public Mesh mesh = new Mesh(); public Mesh sharedMesh { get => mesh; set => mesh = value; } }
+    public class MeshFilter : Component { public Mesh mesh = new Mesh(); }
 
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public class TextMesh : Component { public string text = string.Empty; public Font font; public TextAnchor anchor; }
+    public class TextMesh : Component { public string text = string.Empty; }
 
     /// <summary>Records what was played: nothing is heard.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
-        public bool loop, mute;
+        public bool loop;
         public int playCount;
         float endsAt = -1;
         public bool isPlaying => endsAt >= 0 && (loop || Time.time < endsAt);
         public void Play() { endsAt = Time.time + (clip?.length ?? 0f); playCount++; }
         public void Stop() => endsAt = -1;
-        public void PlayOneShot(AudioClip c) { clip = c; Play(); }
     }
 
     /// <summary>isPlaying stays true for duration seconds after Play.</summary>
@@ -275,8 +256,6 @@ namespace UnityEngine
     {
         public string playing;
         public bool Play(string name) { playing = name; return true; }
-        public bool Play() => true;
-        public bool isPlaying => playing != null;
     }
 
     public struct Ray
@@ -288,8 +267,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
         public Transform transform => collider?.transform;
     }
 
@@ -349,7 +326,7 @@ namespace UnityEngine
                 }
                 if (miss) continue;
                 best = tmin; found = true;
-                hit = new RaycastHit { collider = b, distance = tmin, point = ray.origin + ray.direction * tmin };
+                hit = new RaycastHit { collider = b };
             }
             return found;
         }
