@@ -39,7 +39,6 @@ public static class Play
 
     public static void Click(float x, float y) => Host.Command($"click {x} {y}");
     public static void Frames(int n) => Host.Run(n);
-    public static string Screen => Host.Screen();
     public static IEnumerable<GUI.Entry> Drawn => GUI.LastFrame;
     public static bool Shows(string text) => GUI.LastFrame.Any(e => e.Text == text);
     public static GUI.Entry Entry(string text) => GUI.LastFrame.First(e => e.Text == text);
