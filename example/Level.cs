@@ -10,7 +10,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    public const float StartZ = 10, EndZ = 150, EndHoopZ = EndZ + 35;
+    public const float StartZ = 10, EndZ = 150, EndHoopZ = EndZ + 30;
 
     /// <summary>Placeholder art, styles and clips for every public field of those types still empty.</summary>
     static T Art<T>(T c) where T : Component
@@ -205,10 +205,10 @@ public static partial class Scenes
         Obj("TargetPT", end, y: 6.6f, z: -4);
         Obj("Dunk_End", end, y: 4f, z: 2);
         Obj("Particle System", end, y: 3).Add<ParticleSystem>();
-        Bone(end, true);
+        Bone(end, true).transform.localPosition = new Vector3(0, 0, 31);   // past the zones: it switches off Hoop_end once passed
         Zone("StartDunk", end, "StartDunk", 0, -14, 10, 12);
-        Zone("Dunk", end, "Dunk", 0, 12.5f, 10, 35);
-        Zone("KillZone", end, "KillZone", 0, 18, 10, 24);
+        Zone("Dunk", end, "Dunk", 0, 0, 10, 10);             // ends more than a bumper length before the KillZone, so leaving it comes first
+        Zone("KillZone", end, "KillZone", 0, 21, 10, 18);
 
         // ---- the level: built by Code_built_level ----
         var root = Obj("root");

@@ -257,6 +257,16 @@ public class LevelTests
         Assert.Equal(bones + static_variables.EndDunkBones, static_variables.sBones);
         Assert.Equal(1, static_variables.CurrentLevel);
 
+        Round.Shop();                               // foot press, no ball press: the fall to the ground
+        Round.Go();
+        Round.Until(() => Round.Dog.position.z > Scenes.EndZ + 12 && Round.Glows("F_button"));
+        Round.Foot();
+        var body = Play.Find<PackedSprite>("body");
+        Assert.True(Round.Until(() => body.GetCurAnim()?.name == "Dunk_stuffed"));
+        Assert.True(Round.Until(() => body.GetCurAnim()?.name == "FallLand" && Round.Dog.position.y == 0));
+        Assert.Equal("Game", Round.UI.currDisplay);
+        Assert.True(Round.Until(() => Play.Shows("DUNK MISSED")));
+
         Round.Shop();                               // no presses: the retry screen
         Round.Go();
         Assert.True(Round.Until(() => Play.Shows("DUNK MISSED")));
@@ -319,7 +329,7 @@ public class LevelTests
     {
         Round.Shop(level: 4);                       // the fifth level
         Round.Go();
-        Round.Dunk();
+        Round.Win();
         Play.Frames(20);
         Play.Press("NEXT");
         Play.Press("NEXT");

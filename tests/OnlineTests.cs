@@ -31,7 +31,7 @@ public class OnlineTests : System.IDisposable
     {
         Round.Shop(level: 4);
         Round.Go();
-        Round.Dunk();
+        Round.Win();
         Play.Frames(20);
         Play.Press("NEXT");
         Play.Press("NEXT");

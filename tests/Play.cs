@@ -116,18 +116,31 @@ public static class Round
     public static void Ball() => Hold("Vertical", -1);
 
     /// <summary>Plays to the end of the round: a foot press whenever the foot button glows (jumps,
-    /// spins, the StartDunk zone), a ball press when it glows high in the air (the Dunk zone).
+    /// spins, the StartDunk zone once past the end blockers), a ball press when it glows high in the air (the Dunk zone).
     /// Returns the score just before the round ends.</summary>
     public static int Dunk()
     {
         int score = 0;
         Until(() =>
         {
-            if (Glows("F_button")) Foot();
+            if (Glows("F_button") && (Dog.position.z < Scenes.EndHoopZ - 23 || Dog.position.z > Scenes.EndZ + 14)) Foot();
             if (Glows("B_button") && Dog.position.y > 5) Ball();
             if (UI.currDisplay == "Game") score = static_variables.sScore;
             return UI.currDisplay != "Game";
         }, 4000);
         return score;
+    }
+
+    /// <summary>Plays the round to its tally, retrying a missed one as a player would.</summary>
+    public static void Win()
+    {
+        Dunk();
+        for (int tries = 0; UI.currDisplay == "Redo" && tries < 5; tries++)
+        {
+            Play.Press("RETRY LEVEL");
+            Play.Frames(2);
+            Go();
+            Dunk();
+        }
     }
 }
