@@ -58,9 +58,12 @@ public static class Host
                 Input.touches = new Touch[0];
                 break;
             case "send":
-                var sv = arg.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-                var target = GameObject.Find(sv[0]);
-                if (sv.Length > 2) target.SendMessage(sv[1], Value(sv[2])); else target.SendMessage(sv[1]);
+                // the object's name may hold spaces: the longest run of leading words that names an object
+                var words = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                int n = Enumerable.Range(1, words.Length - 1).Reverse().First(k => k == 1 || GameObject.Find(string.Join(" ", words.Take(k))) != null);
+                var target = GameObject.Find(string.Join(" ", words.Take(n)));
+                var sv = words.Skip(n).ToArray();
+                if (sv.Length > 1) target.SendMessage(sv[0], Value(string.Join(" ", sv.Skip(1)))); else target.SendMessage(sv[0]);
                 Run(1);
                 break;
             case "run": Run(arg == string.Empty ? 1 : int.Parse(arg)); break;

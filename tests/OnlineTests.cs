@@ -73,10 +73,17 @@ public class OnlineTests : System.IDisposable
         Play.Frames(2);
         Assert.True(Play.Shows("ann") && Play.Shows(static_variables.prettyNumbers(score)));
         Assert.Equal(1, Identity.currentRank);
+        Play.Click(895, 80);
+
+        new System.Net.Http.HttpClient().GetAsync(server.Url + "favicon.ico").Wait(5000);   // another page: the server keeps serving
+        Play.Click(887, 583);                       // ALL-STAR, where ann has no score
+        Play.Frames(2);
+        Assert.True(Play.Shows("None") && Play.Shows("No Score"));
+        Assert.Equal(0, Identity.currentRank);
 
         Play.Boot(keepSave: true);                  // a second start remembers the login
         Assert.Equal("ann", Identity.displayName);
-        Identity.instance.logout();
+        Host.Command("send Main Camera logout");
         Assert.Equal(string.Empty, Identity.playerID);
         Assert.True(Identity.showLogin);
     }

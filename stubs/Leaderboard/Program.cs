@@ -53,7 +53,7 @@ public class LeaderboardServer
         var form = HttpUtility.ParseQueryString(body);
         string reply;
         lock (best) reply = Handle(ctx.Request.Url.AbsolutePath.TrimStart('/'), form);
-        var bytes = Encoding.UTF8.GetBytes(reply);
+        var bytes = Encoding.UTF8.GetBytes(reply ?? string.Empty);
         ctx.Response.StatusCode = reply == null ? 404 : 200;
         ctx.Response.ContentType = "text/plain; charset=utf-8";
         if (reply != null) ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -85,7 +85,7 @@ public class LeaderboardServer
         }
     }
 
-    /// <summary>The ten best of a difficulty, with the asking player's best and place when they have one.</summary>
+    /// <summary>The ten best of a difficulty, with a known player's best and place (0 for none).</summary>
     string Scores(string id, int diff)
     {
         var ranked = best.Where(b => b.Key.diff == diff).OrderByDescending(b => b.Value).ThenBy(b => b.Key.id).ToList();
@@ -95,6 +95,7 @@ public class LeaderboardServer
         sb.Append("</SLOTS>");
         int place = ranked.FindIndex(b => b.Key.id == id);
         if (place >= 0) sb.Append($"<TOPSCORE>{ranked[place].Value}</TOPSCORE><PLACE>{place + 1}</PLACE>");
+        else if (byId.ContainsKey(id)) sb.Append("<TOPSCORE>0</TOPSCORE><PLACE>0</PLACE>");
         return sb.Append("</HIGHSCORES>").ToString();
     }
 
