@@ -27,10 +27,11 @@ public static partial class Scenes
     static BoxCollider Box(GameObject go, float sx, float sy, float sz, float cx = 0, float cy = 0, float cz = 0, bool trigger = true) =>
         go.Add<BoxCollider>(b => { b.size = new Vector3(sx, sy, sz); b.center = new Vector3(cx, cy, cz); b.isTrigger = trigger; });
 
-    /// <summary>A zone: a child with a tagged trigger box.</summary>
+    /// <summary>A zone: a child with a tagged trigger box, on the Ignore Raycast layer so that it does not take clicks and touches meant for the buttons.</summary>
     static GameObject Zone(string name, GameObject parent, string tag, float x, float z, float sx, float sz, float sy = 20)
     {
         var go = Obj(name, parent, tag, x, 0, z);
+        go.layer = 2;
         Box(go, sx, sy, sz);
         return go;
     }

@@ -50,6 +50,11 @@ public static class Host
                 Input.SetAxis(av[0], float.Parse(av[1], System.Globalization.CultureInfo.InvariantCulture));
                 Run(1);
                 break;
+            case "tilt":
+                var tilt = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                Input.acceleration = new Vector3(tilt[0], tilt[1], 0);
+                Run(1);
+                break;
             case "jump": Input.PressButton("Jump"); Run(1); break;
             case "touch":
                 var txy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(float.Parse).ToArray();
@@ -68,7 +73,7 @@ public static class Host
                 break;
             case "run": Run(arg == string.Empty ? 1 : int.Parse(arg)); break;
             case "quit": return false;
-            default: Console.WriteLine("commands: click X Y | type TEXT | axis NAME VALUE | jump | touch X Y | send OBJECT MESSAGE [VALUE] | run N | quit"); break;
+            default: Console.WriteLine("commands: click X Y | type TEXT | axis NAME VALUE | tilt X Y | jump | touch X Y | send OBJECT MESSAGE [VALUE] | run N | quit"); break;
         }
         return true;
     }
@@ -86,7 +91,8 @@ public static class Host
         foreach (var w in Scenes.Watch.Where(w => w.gameObject.active))
         {
             var sprite = w.GetComponent<PackedSprite>();
-            sb.AppendLine($"  {w.name} at {w.position}" + (sprite != null ? $" playing {sprite.GetCurAnim()?.name ?? "-"}" : ""));
+            var box = sprite != null ? w.GetComponent<BoxCollider>() : null;
+            sb.AppendLine($"  {w.name} at {w.position}" + (sprite != null ? $" playing {sprite.GetCurAnim()?.name ?? "-"}" : "") + (box != null ? $" box {box.size}" : ""));
         }
         foreach (var go in Engine.SceneObjects.Where(o => o.active))
         {

@@ -121,15 +121,18 @@ public static partial class Scenes
         var label = Obj("posed_label", x: -2, y: -1.5f).Add<TextMesh>(t => t.text = "Posed sprite");
         var resizing = Obj("resizing_sprite", x: 2);
         Box(resizing, 1, 1, 0.1f, trigger: false);
+        var grow = Sprite(resizing, ("Grow", 4, true));          // played on start; its frames differ in size
+        grow.animations[0].frameSizes = new[] { new Vector2(1, 1), new Vector2(1.5f, 1.5f), new Vector2(2, 2), new Vector2(1.5f, 1.5f) };
+        grow.playAnimOnStart = true;
         var funky = Sprite(Obj("funky_sprite", y: 2), ("Look up", 6, false), ("Munch", 8, false));
         Obj("demo").Add<SM2_Demo_CS>(d =>
         {
             d.posedSprite = posed;
             d.posedSpriteLabel = label;
-            d.resizingSprite = Sprite(resizing);
+            d.resizingSprite = grow;
             d.funkySprite = funky;
         });
-        Watch.AddRange(new[] { posed.transform, funky.transform });
+        Watch.AddRange(new[] { posed.transform, funky.transform, resizing.transform });
     }
 
     /// <summary>The screenshot recorder: a focused take, a panning take and a panning take to a second position.</summary>

@@ -100,6 +100,12 @@ public class BehaviourTests
         var controller = Round.Dog.GetComponent<BasketballController>();
         Round.Hold("Horizontal", 1);
         Assert.Equal(5, lanes.GetValue(controller));               // one lane a press
+        float x = Round.Dog.position.x;
+        Host.Command("tilt 0.1 0.1");                              // a tilt inside the dead zone does not steer
+        Assert.Equal(x, Round.Dog.position.x);
+        Host.Command("tilt 0.1 -0.5");                             // beyond it, it steers as the keys do
+        Host.Command("tilt 0 0");
+        Assert.True(Round.Dog.position.x < x);
         Round.Until(() => Round.Dog.position.z > 31);
         Assert.Equal(1, Round.UI.m_fFouls);                        // ran into the defender block
         var hoop = Round.Ahead("hoop_");
@@ -135,10 +141,10 @@ public class BehaviourTests
         Play.Frames(10);
         Assert.NotEqual(color.r, demo.funkySprite.color.r);
 
-        var box = (BoxCollider)demo.resizingSprite.collider;
-        demo.resizingSprite.SetSize(2, 3);
-        Assert.Equal(new Vector3(2, 3, 0.1f), box.size);
-        Assert.Equal(new Vector3(-0.5f, 1f, 0), box.center);
+        var box = (BoxCollider)demo.resizingSprite.collider;       // its frames grow it from 1 by 0.5 a frame
+        Assert.True(Round.Until(() => box.size.x == 2, 20));
+        Assert.Equal(new Vector3(2, 2, 0.1f), box.size);
+        Assert.Equal(new Vector3(-0.5f, 0.5f, 0), box.center);
     }
 
     [Fact]

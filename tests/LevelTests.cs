@@ -123,7 +123,8 @@ public class LevelTests
         Assert.Equal("0", Mesh("Foul_ui"));
 
         Assert.True(Round.Until(() => Round.Button("F_button").EndsWith("textures 0"), 100));
-        Round.Foot();                               // an empty press on the ground: spin in place
+        var button = Host.OnScreen(GameObject.Find("F_button").transform.position);
+        Play.Click(button.x, button.y);             // an empty click on the button on the ground: spin in place
         Assert.True(Dog.doNeutral);
         Assert.True(Round.Until(() => !Dog.doNeutral, 100));
 

@@ -17,6 +17,8 @@ public class UVAnimation : ICloneable
     public float framerate = 15f;
     /// <summary>0 plays once; -1 loops for ever.</summary>
     public int loopCycles;
+    /// <summary>Each frame's size where the frames differ (trimmed frames of a packed atlas); null keeps the sprite's size.</summary>
+    public Vector2[] frameSizes;
     internal int curFrame;
 
     public UVAnimation() { }
@@ -62,9 +64,14 @@ public class SpriteBase : SpriteRoot
 public class PackedSprite : SpriteBase
 {
     public UVAnimation[] animations = new UVAnimation[0];
+    /// <summary>The scene setting: play animations[defaultAnim] when the sprite starts.</summary>
+    public bool playAnimOnStart;
+    public int defaultAnim;
     UVAnimation current;
     bool reverse;
     float timer;
+
+    public virtual void Start() { if (playAnimOnStart) PlayAnim(defaultAnim); }
 
     public UVAnimation GetAnim(string name) => animations.FirstOrDefault(a => a.name == name);
     public UVAnimation GetCurAnim() => current;
@@ -74,6 +81,7 @@ public class PackedSprite : SpriteBase
         if (anim == null) return;
         current = anim; reverse = false; timer = 0; hidden = false;
         anim.curFrame = Math.Clamp(frame, 0, anim.frameCount - 1);
+        ShowFrame(anim);
     }
     public void PlayAnim(UVAnimation anim) => PlayAnim(anim, 0);
     public void PlayAnim(int index) => PlayAnim(animations[index], 0);
@@ -83,12 +91,21 @@ public class PackedSprite : SpriteBase
         if (anim == null) return;
         current = anim; reverse = true; timer = 0; hidden = false;
         anim.curFrame = anim.frameCount - 1;
+        ShowFrame(anim);
     }
     public override void PlayAnimInReverse(string name) => PlayAnimInReverse(GetAnim(name));
     /// <summary>Stops on the static frame.</summary>
     public void RevertToStatic() => current = null;
     /// <summary>Stops and shows nothing until the next play.</summary>
     public void Clear() { current = null; hidden = true; }
+
+    /// <summary>A frame of another size resizes the sprite, which reports it.</summary>
+    void ShowFrame(UVAnimation anim)
+    {
+        if (anim.frameSizes == null) return;
+        var size = anim.frameSizes[anim.curFrame];
+        if (size.x != width || size.y != height) SetSize(size.x, size.y);
+    }
 
     public virtual void Update()
     {
@@ -100,8 +117,8 @@ public class PackedSprite : SpriteBase
             timer -= step;
             var anim = current;
             int next = anim.curFrame + (reverse ? -1 : 1);
-            if (next >= 0 && next < anim.frameCount) { anim.curFrame = next; continue; }
-            if (anim.loopCycles != 0) { anim.curFrame = reverse ? anim.frameCount - 1 : 0; continue; }
+            if (next >= 0 && next < anim.frameCount) { anim.curFrame = next; ShowFrame(anim); continue; }
+            if (anim.loopCycles != 0) { anim.curFrame = reverse ? anim.frameCount - 1 : 0; ShowFrame(anim); continue; }
             current = null;
             Completed();
         }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop: not part of Unity's API but the part a host program
 // drives. It keeps the scene's objects, wakes and starts behaviours, steps one fixed frame of 0.02 s
-// (FixedUpdate, trigger overlaps, Update, coroutines, invokes, OnGUI), copies prefabs and loads scenes
+// (FixedUpdate, trigger overlaps, mouse, Update, coroutines, invokes, OnGUI), copies prefabs and loads scenes
 // through a loader the host registers.
 using System;
 using System.Collections;
@@ -58,6 +58,7 @@ namespace UnityEngine
             foreach (var mb in Live()) if (!mb.started && mb.awoken && Runs(mb)) { mb.started = true; Call(mb, "Start"); }
             foreach (var mb in Live()) if (mb.started && Runs(mb)) Call(mb, "FixedUpdate");
             Triggers();
+            if (GUI.ClickPoint is Vector2 mouse) MouseDrag(mouse);
             foreach (var mb in Live()) if (mb.started && Runs(mb)) Call(mb, "Update");
             StepCoroutines();
             StepInvokes();
@@ -218,6 +219,14 @@ namespace UnityEngine
                 var m = Methods(mb.GetType(), msg).FirstOrDefault(x => x.GetParameters().Length == 1);
                 if (m != null) Run(mb, m, new object[] { other });
             }
+        }
+
+        /// <summary>A click is the mouse held for a frame: OnMouseDrag to the object whose collider the main camera's ray through the point (top-left layout) meets first.</summary>
+        static void MouseDrag(Vector2 point)
+        {
+            var cam = Camera.main;
+            if (cam == null || !Physics.Raycast(cam.ScreenPointToRay(new Vector3(point.x, Screen.height - point.y, 0)), out var hit, 1000f)) return;
+            foreach (var mb in hit.collider.gameObject.components.OfType<MonoBehaviour>().Where(Runs).ToArray()) Call(mb, "OnMouseDrag");
         }
 
         // ---- Instantiate ----

@@ -67,6 +67,7 @@ namespace UnityEngine
 
         internal static void BeginFrame() { current = new List<Entry>(); matrix = Matrix4x4.identity; }
         internal static bool HasClick => pendingClick != null;
+        internal static Vector2? ClickPoint => pendingClick;
         internal static void DropClick() => pendingClick = null;
         internal static void EndFrame() { LastFrame = current; pendingClick = null; }
 

@@ -184,19 +184,17 @@ namespace UnityEngine
         public static float Max(float a, float b) => a > b ? a : b;
         public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
         public static float Clamp01(float v) => Clamp(v, 0, 1);
-        /// <summary>Critically damped spring, the same as Unity's (Game Programming Gems 4).</summary>
+        /// <summary>Eases toward the target in about smoothTime: a critically damped spring stepped exactly over
+        /// one frame, x(t) = (x0 + (v0 + w x0) t) e^(-w t) with w = 2 / smoothTime. It stops at the target rather than pass it.</summary>
         public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
         {
-            smoothTime = Max(0.0001f, smoothTime);
-            float omega = 2f / smoothTime, dt = Time.deltaTime;
-            float xo = omega * dt;
-            float exp = 1f / (1f + xo + 0.48f * xo * xo + 0.235f * xo * xo * xo);
-            float change = current - target;
-            float temp = (currentVelocity + omega * change) * dt;
-            currentVelocity = (currentVelocity - omega * temp) * exp;
-            float output = target + (change + temp) * exp;
-            if (target - current > 0f == output > target) { output = target; currentVelocity = (output - target) / dt; }
-            return output;
+            float w = 2f / Max(0.0001f, smoothTime), dt = Time.deltaTime;
+            float offset = current - target, decay = (float)Math.Exp(-w * dt);
+            float slope = currentVelocity + w * offset;
+            float next = (offset + slope * dt) * decay;
+            currentVelocity = (currentVelocity - w * slope * dt) * decay;
+            if (next * offset < 0) { next = 0; currentVelocity = 0; }
+            return target + next;
         }
     }
 

@@ -304,7 +304,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        /// <summary>Slab test against the enabled box colliders of active objects; the nearest hit wins.</summary>
+        /// <summary>Slab test against the enabled box colliders of active objects; the nearest hit wins. As in Unity, layer 2 (Ignore Raycast) is left out.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hit, float distance)
         {
             hit = default;
@@ -313,6 +313,7 @@ namespace UnityEngine
             foreach (var b in Engine.LiveBoxes())
             {
                 Vector3 min = b.worldMin, max = b.worldMax;
+                if (b.gameObject.layer == 2) continue;
                 float tmin = 0, tmax = best;
                 bool miss = false;
                 for (int i = 0; i < 3 && !miss; i++)
