@@ -117,6 +117,8 @@ public class BehaviourTests
         Round.Dog.SendMessage("performJump");
         Play.Frames(1);
         Assert.Equal(1.5f, Round.Dog.position.y);                  // the first step up
+        Assert.True(Round.Until(() => Round.Dog.position.y == 3, 2));  // then the top, and back on the ground
+        Assert.True(Round.Until(() => Round.Dog.position.y == 0, 4));
         int score = static_variables.sScore;
         Round.Dog.SendMessage("performDunkP1");
         Assert.Equal(score + 10000, static_variables.sScore);

@@ -35,6 +35,13 @@ public class LevelTests
         Assert.Equal(30, Engine.SceneObjects.Count(o => o.name.StartsWith("cloud_")));
         Assert.True(GameObject.Find("floor_clouds").renderer.enabled);
         Assert.Contains(Copies("defender_split"), d => d.transform.position.z == Scenes.EndZ + 13);
+
+        var rookie = (UnityScript.Lang.Array)static_variables.LevelData[0];
+        rookie[1] = new UnityScript.Lang.Array("2,10,1,5,0-false-50;2-true-50,false,false,0".Split(','));
+        Round.Shop(level: 1);                       // halves of five round to two each: the last type takes the rest
+        static_variables.LevelData = new object[0];
+        Assert.Equal(2, Copies("defender_pair").Length);
+        Assert.Equal(3, Copies("defender_split").Length);
     }
 
     [Fact]
@@ -113,6 +120,9 @@ public class LevelTests
     {
         Round.Shop();
         Round.Go();
+        Round.Dog.SendMessage("performJump");      // no defender near yet: a plain jump
+        Assert.True(Round.Until(() => Round.Dog.position.y > 0, 10));
+        Assert.True(Round.Until(() => Round.Dog.position.y == 0, 100));
         var jumper = Round.Ahead("defender_jumper");
         Assert.True(Round.Until(() => Round.Glows("F_button")));
         Round.Foot();                               // Jump zone: over the defender

@@ -29,6 +29,10 @@ public class MenuTests
         Assert.True(Play.Shows("[ScoreInfoTXTR 2]"));
         Play.Frames(30);
         Play.Click(500, 300);
+        Play.Click(580, 700);                       // back two: page 2, then forward two
+        Assert.True(Play.Shows("[InstructionTXTR 2]"));
+        Play.Click(800, 564);
+        Assert.True(Play.Shows("[InstructionTXTR 4]"));
         Play.Click(895, 80);                        // close
         Assert.True(Play.Shows("PLAY"));
 

@@ -99,6 +99,29 @@ public class OnlineTests : System.IDisposable
     }
 
     [Fact]
+    public void CutOffReplyEndsTheLoading()
+    {
+        var cutOff = new HttpListener();
+        cutOff.Prefixes.Add(server.Url);
+        server.Stop();
+        cutOff.Start();
+        System.Threading.Tasks.Task.Run(() =>
+        {
+            while (cutOff.IsListening)
+                try { var c = cutOff.GetContext(); c.Response.OutputStream.Write(System.Text.Encoding.UTF8.GetBytes("<HIGHSCORES><SLOTS><SLOT>")); c.Response.Close(); }
+                catch (HttpListenerException) { }
+        });
+        Identity.lastHighScoreUpdate = 0;
+        Play.Boot();
+        Play.Click(512, 486);
+        Play.Click(887, 353);                       // the ROOKIE board
+        Play.Frames(2);
+        cutOff.Stop();
+        Assert.False(Play.Shows("Loading..."));
+        Assert.True(Play.Shows("No Score"));
+    }
+
+    [Fact]
     public void OfflineLeaderboardShowsTheCachedList()
     {
         var bob = server.Handle("dd_verifyUser.php", new System.Collections.Specialized.NameValueCollection { ["ID"] = "bob@example.com" }).Split('|');

@@ -175,7 +175,9 @@ public class BasketballController : MonoBehaviour {
 
 			if (DoSlerp) {
 				Character.position = targetPosition;
-			} else {
+			}
+			// The step runs after a move too, so a jump climbs, falls and clears KeyDown.
+			{
 				StartTime = 0;
 				if (CurYplane >= TargetYplane && TargetYplane != 0) reachedPinacle = true;
 				if (CurXplane != TargetXplane && !reachedPinacle) CurXplane += TargetXinc;

@@ -250,7 +250,7 @@ public class Code_built_level : MonoBehaviour
 
 	/// <summary>
 	/// Each OpponentType entry reads "type-static-percent". Its percent of NumberOpponents,
-	/// rounded, sets how many slots it fills, capped at the total. Both lists are then shuffled
+	/// rounded, sets how many slots it fills, capped at the total; the last entry fills the rest. Both lists are then shuffled
 	/// with the same permutation, so each type keeps its static flag. The return holds [types,
 	/// flags].
 	/// </summary>
@@ -266,10 +266,10 @@ public class Code_built_level : MonoBehaviour
 		{
 			tmpStr = OpponentType[i] + (string.Empty);
 			tmpArray = ( ( UnityScript.Lang.Array )( tmpStr.Split((new char[] { ('-') })) ) );
-			// For example 40 percent of 5 opponents rounds to 2; slots left unfilled by rounding
-			// stay empty.
+			// For example 40 percent of 5 opponents rounds to 2; the last entry takes the slots
+			// that rounding left, so none stays empty.
 			numInstance = (int)UnityEngine.Mathf.Round(UnityBuiltins.parseFloat(tmpArray[2] + (string.Empty)  ) / (100) * NumberOpponents);
-			if ( numCurrent + numInstance > NumberOpponents )
+			if ( numCurrent + numInstance > NumberOpponents || i == OpponentType.Length - 1 )
 			{
 				numInstance = NumberOpponents - numCurrent;
 			}

@@ -190,10 +190,10 @@ public class GUI_tmp : MonoBehaviour {
 			GUI.DrawTexture(new Rect(0, 0, 1024, 768), RefParent.BGcover, ScaleMode.StretchToFill);
 			ScaledRect = static_variables.ScaleBTTN(new Rect(0, 0, 1024, 1024), false);
 			GUI.DrawTexture(ScaledRect, RefParent.BG_levelEnds[0], ScaleMode.StretchToFill);
-			// Each time the delay expires, one more tally row is revealed. Every third step
-			// (curStep % 3 == 2) waits 0.7 s and the others wait 0.1 s, so the rows appear in
-			// small bursts with a pause between groups. For example, step 2 is followed by 0.7 s,
-			// while steps 3 and 4 are each followed by 0.1 s.
+			// Each time the delay expires, one more tally row is revealed. The wait set here was
+			// chosen on the step before, so every third step (curStep % 3 == 0, the end of a row's
+			// label and two values) waits 0.7 s and the others wait 0.1 s. For example, step 3 is
+			// followed by 0.7 s, while steps 4 and 5 are each followed by 0.1 s.
 			if (!(Time.time < delayTime)) {
 				RefParent.curStep++;
 				delayTime = Time.time + varDTime;

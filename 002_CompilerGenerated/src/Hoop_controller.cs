@@ -97,8 +97,8 @@ public class Hoop_controller : MonoBehaviour
 					}
 					else
 					{
-						// StartDelay is only 0 for a dunk, because TakeBall never sets it on that
-						// path, so a dunk scores once here.
+						// StartDelay is 0 for a dunk, because TakeBall clears it on that path, so a
+						// dunk scores once here.
 						if ( StartDelay == 0 )
 						{
 							StartDelay = ( Time.time + 0.15f );
@@ -161,11 +161,10 @@ public class Hoop_controller : MonoBehaviour
 		Vector3 tmpPOSE;
 		if ( curDunkDist != static_variables.dunkDist )
         {
-			// The dunk zone grows by dunkDist - 1 each time the value changes, not by the change,
-			// while the shot zone below uses the difference from the last value.
-			newDistMod = ( ( float ) static_variables.dunkDist - 1f );
+			// The dunk zone grows by the change from the last value, as the shot zone below does.
+			newDistMod = ( ( float ) static_variables.dunkDist - curDunkDist );
 			newDistMod /= 2f;
-			newX = ( DunkInd.localScale.x + ( ( float ) static_variables.dunkDist - 1f ) );
+			newX = ( DunkInd.localScale.x + ( ( float ) static_variables.dunkDist - curDunkDist ) );
 			tmpSCALE = DunkInd.localScale;
 			tmpSCALE.x = newX;
 			DunkInd.localScale = tmpSCALE;
@@ -235,6 +234,7 @@ public class Hoop_controller : MonoBehaviour
 		if ( isDunker )
 		{
 				speedMod = 0.4f;
+				StartDelay = 0;
 				TargetPT = ( ( Transform ) ( ( Component ) ( ( Component ) myTransform.FindChild( "ShotPoints" ) ).transform.FindChild( "DunkP" ) ).transform );
 		}
 		else

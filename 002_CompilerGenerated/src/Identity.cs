@@ -240,7 +240,7 @@ public class Identity : MonoBehaviour
     public virtual void logout() {
         Identity.playerID = string.Empty;
         Identity.key = string.Empty;
-        Identity.displayName = string.Empty;
+        Identity.displayName = "Guest";
         PlayerPrefs.SetString("PlayerID", string.Empty);
         PlayerPrefs.SetString("uKey", string.Empty);
         PlayerPrefs.SetString("DisplayName", "Guest");
@@ -339,7 +339,12 @@ public class Identity : MonoBehaviour
         Debug.Log(tStr);
         System.Xml.XmlDocument tXML = new System.Xml.XmlDocument();
         tXML.XmlResolver = null;
-        tXML.LoadXml(tStr);
+        try {
+            tXML.LoadXml(tStr);
+        } catch (System.Xml.XmlException) {
+            // A reply that is not the board's XML (an error page, a cut-off list) shows nothing new.
+            return;
+        }
         displayedScores = new ArrayList();
         System.Xml.XmlNode tNode = null;
         ArrayList tList;

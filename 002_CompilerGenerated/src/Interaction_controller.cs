@@ -27,7 +27,7 @@ public class Interaction_controller : MonoBehaviour
 			{
 				tmpOBJ = Children[a] as Collider;
 				
-				if (!tmpOBJ.gameObject.active) Children.RemoveAt(a);
+				if (!tmpOBJ.gameObject.active) Children.RemoveAt(a--);
 				else
 				{
 					// Only z is compared, so a collider behind the target gives a negative

@@ -227,7 +227,7 @@ public class Menu_UI : MonoBehaviour
                      break;
                   
                   case 4:
-                     doButton =  new bool[]{true, true, true, true, false, false};
+                     doButton =  new bool[]{true, true, false, true, false, true};
                      break;
                
                }
@@ -536,11 +536,12 @@ public class Menu_UI : MonoBehaviour
 
    void doDebugDraw(){
 
-      // At most two characters. Values above 4 are clamped to 4 before becoming CurrentLevel.
+      // At most two characters. Values above 4 are clamped to 4 before becoming CurrentLevel;
+      // text that is not a level from 0 up is ignored.
       debugStr = GUI.TextField(new Rect(25 ,618 , 100 , 40 ), debugStr, 2);
       GUI.Label(new Rect(25 ,578 , 100 , 40 ), "0-4", customAltGuiStyle);
 
-      if(debugStr != string.Empty){
+      if(int.TryParse(debugStr, out int debugLevel) && debugLevel >= 0){
          if(int.Parse(debugStr) > 4){
             debugStr = "4";
          }

@@ -409,8 +409,8 @@ public class Character_controller : MonoBehaviour
                         tmpMoveSpeed = 0;
                     // For a spin (two pending lanes) or a low jump, the forward distance equals
                     // the gap to the current opponent, so the move carries the player level with
-                    // or past that opponent.
-                    if (fancyLanes.length == 2 || (TargetYplane > 0 && TargetYplane < 6f))
+                    // or past that opponent; with no opponent it stays 1.5.
+                    if (CurrentOponent != null && (fancyLanes.length == 2 || (TargetYplane > 0 && TargetYplane < 6f)))
                         tmpMoveSpeed = CurrentOponent.position.z - Character.position.z;
                     targetPosition = new Vector3(TargetXplane,
                         TargetYplane,
